@@ -1,0 +1,653 @@
+using System;
+using System.Collections;
+using UnityEngine;
+using Boo.Lang.Runtime;
+
+[Serializable]
+public class Pool : MonoBehaviour
+{
+	public GameObject mesh;
+
+	private bool hit;
+
+	public GameObject splash;
+
+	[NonSerialized]
+	public static bool isSplash;
+
+	public GameObject scorePanel;
+
+	public UILabel scoreLabel;
+
+	public AudioClip yearClip;
+
+	public AudioClip perfectClip;
+
+	public AudioClip scoreClip;
+
+	public AudioClip bonusClip;
+
+	public AudioClip clearClip;
+
+	public GameObject player;
+
+	private int stage;
+
+	private int level;
+
+	public GameObject baseObj;
+
+	public GameObject[] @base;
+
+	public GameObject cam;
+
+	[NonSerialized]
+	public static bool ready;
+
+	private bool delay;
+
+	public Transform rootJoint;
+
+	public GameObject scoreStageLabel;
+
+	private int score;
+
+	public UILabel flipBonusLabel;
+
+	public GameObject flipPanel;
+
+	public Transform targetPositionObj;
+
+	public UILabel stageLabel;
+
+	private bool state;
+
+	public GameObject doneLabelObj;
+
+	private UILabel doneLabel;
+
+	private bool iTweenState;
+
+	public GameObject frontflip;
+
+	public GameObject backflip;
+
+	private int life;
+
+	public GameObject[] bear;
+
+	private UILabel scorestage;
+
+	public GameObject nextButton;
+
+	public GameObject quitButton;
+
+	public UILabel nextButtonLabel;
+
+	public UILabel quitButtonLabel;
+
+	public Pool()
+	{
+	}
+
+	public virtual void Start()
+	{
+		// doneLabel is read once here and reused for the clear messages in LifeBonus.
+		doneLabel = (UILabel)doneLabelObj.GetComponent(typeof(UILabel));
+		iTweenState = false;
+		stage = PlayerPrefs.GetInt("Stage", 0);
+		level = PlayerPrefs.GetInt("Level", 0);
+		state = false;
+		// A reload value of 1 means play resumes at the saved stage and level. A value of 2
+		// restarts from stage 0. Anything else leaves the scene idle on the first base.
+		if (PlayerPrefs.GetInt("reload", 0) == 1)
+			state = true;
+		else if (PlayerPrefs.GetInt("reload", 0) == 2)
+			stage = 0;
+		for (int i = 0; i < @base.Length; i++) @base[i].SetActive(false);
+		if (state)
+			@base[stage].SetActive(true);
+		else
+			@base[0].SetActive(true);
+		// The pool and its target share one x position per level slot: levels 0 and 3, 1 and 4,
+		// and 2 and 5 line up.
+		if (level == 1 || level == 4)
+		{
+			var p = transform.position;
+			p.x = 0.03f;
+			transform.position = p;
+
+			var t = targetPositionObj.position;
+			t.x = 0.03f;
+			targetPositionObj.position = t;
+		}
+		else if (level == 2 || level == 5)
+		{
+			var p = transform.position;
+			p.x = 0.18f;
+			transform.position = p;
+
+			var t = targetPositionObj.position;
+			t.x = 0.18f;
+			targetPositionObj.position = t;
+		}
+		else
+		{
+			var p = transform.position;
+			p.x = -0.06f;
+			transform.position = p;
+
+			var t = targetPositionObj.position;
+			t.x = -0.06f;
+			targetPositionObj.position = t;
+		}
+		delay = true;
+		// Each stage places the player on its own platform and moves the flip panel next to it.
+		// Stages 4 and 5 start high, so delay is cleared until DelayStart lets the camera sequence
+		// in Update begin.
+		switch (stage)
+		{
+			case 1:
+				{
+					var f = flipPanel.transform.localPosition;
+					f.x = -195;
+					flipPanel.transform.localPosition = f;
+
+					var v = flipPanel.transform.localPosition;
+					v.y = -70;
+					flipPanel.transform.localPosition = v;
+
+					var pl = player.transform.position;
+					pl.x = -0.26f;
+					player.transform.position = pl;
+
+					var pl2 = player.transform.position;
+					pl2.y = 0.36f;
+					player.transform.position = pl2;
+					break;
+				}
+			case 2:
+				{
+					var f = flipPanel.transform.localPosition;
+					f.x = -170;
+					flipPanel.transform.localPosition = f;
+
+					var v = flipPanel.transform.localPosition;
+					v.y = 135;
+					flipPanel.transform.localPosition = v;
+
+					var pl2 = player.transform.position;
+					pl2.y = 0.5556682f;
+					player.transform.position = pl2;
+					break;
+				}
+			case 3:
+				{
+					var f = flipPanel.transform.localPosition;
+					f.x = -120;
+					flipPanel.transform.localPosition = f;
+
+					var v = flipPanel.transform.localPosition;
+					v.y = 345;
+					flipPanel.transform.localPosition = v;
+
+					var pl = player.transform.position;
+					pl.x = -0.184f;
+					player.transform.position = pl;
+
+					var pl2 = player.transform.position;
+					pl2.y = 0.758f;
+					player.transform.position = pl2;
+					break;
+				}
+			case 4:
+				{
+					flipPanel.SetActive(false);
+
+					var f = flipPanel.transform.localPosition;
+					f.x = -202;
+					flipPanel.transform.localPosition = f;
+
+					var v = flipPanel.transform.localPosition;
+					v.y = 354;
+					flipPanel.transform.localPosition = v;
+
+					var pl = player.transform.position;
+					pl.x = -0.270616f;
+					player.transform.position = pl;
+
+					var pl2 = player.transform.position;
+					pl2.y = 1.587302f;
+					player.transform.position = pl2;
+
+					var pl3 = player.transform.position;
+					pl3.z = 0.1499549f;
+					player.transform.position = pl3;
+
+					delay = false;
+					StartCoroutine_Auto(DelayStart());
+					break;
+				}
+			case 5:
+				{
+					flipPanel.SetActive(false);
+
+					var f2 = flipPanel.transform.localPosition;
+					f2.x = -140;
+					flipPanel.transform.localPosition = f2;
+
+					var v = flipPanel.transform.localPosition;
+					v.y = 350;
+					flipPanel.transform.localPosition = v;
+
+					var pl = player.transform.position;
+					pl.x = -0.2095232f;
+					player.transform.position = pl;
+
+					var pl2 = player.transform.position;
+					pl2.y = 3.256143f;
+					player.transform.position = pl2;
+
+					var pl3 = player.transform.position;
+					pl3.z = 0.29f;
+					player.transform.position = pl3;
+
+					delay = false;
+					StartCoroutine_Auto(DelayStart());
+					break;
+				}
+			default:
+				{
+					var f = flipPanel.transform.localPosition;
+					f.x = -160;
+					flipPanel.transform.localPosition = f;
+
+					var v = flipPanel.transform.localPosition;
+					v.y = -158;
+					flipPanel.transform.localPosition = v;
+					break;
+				}
+		}
+		// The target is raised to the player's height so that LookAt turns the player only around
+		// the vertical axis.
+		var pt = targetPositionObj.position;
+		pt.y = player.transform.position.y;
+		player.transform.LookAt(pt);
+		// Labels, score and the hidden score panel are set up only while playing. In idle mode,
+		// state stays false and Update does nothing.
+		if (state)
+		{
+			ready = false;
+			score = PlayerPrefs.GetInt("Score", 0);
+			int num = stage + 1;
+			// scorestage is assigned only on this branch; ClearStage and LifeBonus write to it,
+			// and they can only start while state is true.
+			scorestage = (UILabel)scoreStageLabel.GetComponent("UILabel");
+			if (Application.systemLanguage.ToString() == "Japanese")
+			{
+				scorestage.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("ステージ : ", (object)num), "-"), (object)(level + 1)), "\n"), "スコア : "), (object)score);
+				stageLabel.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("ステージ ", (object)num), "-"), (object)(level + 1));
+				nextButtonLabel.text = "次へ";
+				quitButtonLabel.text = "メニュー";
+			}
+			else
+			{
+				stageLabel.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Stage ", (object)num), "-"), (object)(level + 1));
+				scorestage.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Stage : ", (object)num), "-"), (object)(level + 1)), "\n"), "Score : "), (object)score);
+			}
+			hit = false;
+			isSplash = false;
+			scorePanel.SetActive(false);
+		}
+	}
+
+	public virtual void Update()
+	{
+		// delay gates the flip prompt; on stages 4 and 5 it turns true only after DelayStart's
+		// first second.
+		if (!state) return;
+		if (delay)
+		{
+			switch (stage)
+			{
+				case 4:
+					// iTweenState makes sure the camera rise is started only once. Once the camera
+					// is within reach of its target height, the flip prompt appears once, guarded
+					// by ready.
+					if (cam.transform.position.y < 1.387301f && !iTweenState)
+					{
+						iTweenState = true;
+						Hashtable args = iTween.Hash(new object[] { "y", 1.387301f, "time", 3f });
+						iTween.MoveTo(cam, args);
+					}
+					else if (cam.transform.position.y > 1.37f && !ready)
+					{
+						ready = true;
+						// Levels 0 to 2 prompt a front flip and levels 3 to 5 a back flip.
+						if (level < 3)
+						{
+							backflip.SetActive(false);
+							iTween.ScaleFrom(frontflip, iTween.Hash(new object[] { "y", 3, "x", 3, "time", 2f }));
+							frontflip.SetActive(true);
+						}
+						else
+						{
+							frontflip.SetActive(false);
+							iTween.ScaleFrom(backflip, iTween.Hash(new object[] { "y", 3, "x", 3, "time", 2f }));
+							backflip.SetActive(true);
+						}
+						flipPanel.SetActive(true);
+					}
+					else
+					{
+						// Until then, the camera follows 0.2 below the player, clamped between the
+						// pool view and the platform height.
+						float y = Mathf.Clamp(player.transform.position.y - 0.2f, 0.56f, 1.39f);
+						var p = cam.transform.position;
+						p.y = y;
+						cam.transform.position = p;
+					}
+					break;
+
+				case 5:
+					if (cam.transform.position.y < 3.05f && !iTweenState)
+					{
+						iTweenState = true;
+						Hashtable args2 = iTween.Hash(new object[] { "y", 3.05f, "time", 3f });
+						iTween.MoveTo(cam, args2);
+					}
+					else if (cam.transform.position.y > 3.04f && !ready)
+					{
+						ready = true;
+						if (level < 3)
+						{
+							backflip.SetActive(false);
+							iTween.ScaleFrom(frontflip, iTween.Hash(new object[] { "y", 3, "x", 3, "time", 2f }));
+							frontflip.SetActive(true);
+						}
+						else
+						{
+							frontflip.SetActive(false);
+							iTween.ScaleFrom(backflip, iTween.Hash(new object[] { "y", 3, "x", 3, "time", 2f }));
+							backflip.SetActive(true);
+						}
+						flipPanel.SetActive(true);
+					}
+					else
+					{
+						float z = Mathf.Clamp(player.transform.position.y - 0.2f, 0.56f, 3.05f);
+						var p = cam.transform.position;
+						p.y = z;
+						cam.transform.position = p;
+					}
+					break;
+
+				default:
+					if (!ready)
+					{
+						if (level < 3)
+						{
+							backflip.SetActive(false);
+							iTween.ScaleFrom(frontflip, iTween.Hash(new object[] { "y", 3, "x", 3, "time", 2f }));
+							frontflip.SetActive(true);
+						}
+						else
+						{
+							frontflip.SetActive(false);
+							iTween.ScaleFrom(backflip, iTween.Hash(new object[] { "y", 3, "x", 3, "time", 2f }));
+							backflip.SetActive(true);
+						}
+						flipPanel.SetActive(true);
+						ready = true;
+					}
+					break;
+			}
+		}
+	}
+
+	public virtual void OnTriggerEnter(Collider other)
+	{
+		// In idle mode, any object that enters just splashes once: its collider is turned off, and
+		// the splash is removed after half a second.
+		if (!state)
+		{
+			other.collider.enabled = false;
+			mesh.SetActive(false);
+			splash.SetActive(true);
+			Destroy(splash, 0.5f);
+		}
+		else
+		{
+			// A dive that has already hit the platform base does not score.
+			if (Charactor.basehit) return;
+			float angle = rootJoint.localEulerAngles.z;
+			// Only an entry angle strictly between 180 and 240 degrees scores, and only once per
+			// dive; hit and Charactor.coll stop a second trigger from starting ClearStage again.
+			if (Charactor.touchRelease == true && !Charactor.coll && !hit && other.tag == "Player2" && !(angle <= 180) && !(angle >= 240)) StartCoroutine_Auto(ClearStage(angle));
+		}
+	}
+
+	public virtual IEnumerator ClearStage(float angle)
+	{
+		Charactor.coll = true;
+		hit = true;
+		mesh.SetActive(false);
+		isSplash = true;
+		audio.Play();
+		splash.SetActive(true);
+		int i = default(int);
+		// The base score is 100 minus the distance from 210 degrees. For example, 222 gives 88 and
+		// 190 gives 80. Since the angle is above 180 and below 240, the result falls between about
+		// 70 and 100.
+		if (!(angle <= 210f))
+			i = (int)Mathf.Round(100f - (angle - 210f));
+		else
+			i = (int)Mathf.Round(100f - (210f - angle));
+		// num keeps the base score before any flip bonus, so the perfect sound plays only when the
+		// angle rounds to exactly 210.
+		int num = i;
+		Destroy(splash, 0.5f);
+		yield return new WaitForSeconds(0.8f);
+		if (Application.systemLanguage.ToString() == "Japanese")
+			scoreLabel.text = RuntimeServices.op_Addition("スコア ", (object)i);
+		else
+			scoreLabel.text = RuntimeServices.op_Addition("SCORE ", (object)i);
+		audio.clip = scoreClip;
+		audio.Play();
+		scorePanel.SetActive(true);
+		// level is raised before the labels are built, so the "-N" shown below is the 1-based
+		// number of the level just cleared.
+		level++;
+		// Six levels make a stage; the buttons stay hidden until LifeBonus has finished counting.
+		if (level == 6)
+		{
+			nextButton.SetActive(false);
+			quitButton.SetActive(false);
+		}
+		Hashtable hashtable = iTween.Hash(new object[] { "x", 0, "time", 0.5f });
+		iTween.MoveTo(scorePanel, hashtable);
+		if (Charactor.rotationCount > 0)
+		{
+			if (Charactor.rotationState == 0)
+			{
+				if (Application.systemLanguage.ToString() == "Japanese")
+					flipBonusLabel.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition((object)Charactor.rotationCount, " x フロントフリップボーナス\n+"), (object)(Charactor.rotationCount * 50));
+				else
+					flipBonusLabel.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition((object)Charactor.rotationCount, " x frontflip bonus\n+"), (object)(Charactor.rotationCount * 50));
+			}
+			else if (Application.systemLanguage.ToString() == "Japanese")
+			{
+				flipBonusLabel.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition((object)Charactor.rotationCount, " x バックフリップボーナス\n+"), (object)(Charactor.rotationCount * 50));
+			}
+			else
+			{
+				flipBonusLabel.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition((object)Charactor.rotationCount, " x backflip bonus\n+"), (object)(Charactor.rotationCount * 50));
+			}
+			// Each flip adds 50. For example, 3 flips on an 88 dive make 88 + 150 = 238.
+			i += Charactor.rotationCount * 50;
+		}
+		else
+			flipBonusLabel.text = string.Empty;
+		yield return new WaitForSeconds(0.3f);
+		if (num == 100)
+			audio.clip = perfectClip;
+		else
+			audio.clip = yearClip;
+		audio.Play();
+		score += i;
+		if (Application.systemLanguage.ToString() == "Japanese")
+			scorestage.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("ステージ : ", (object)(stage + 1)), "-"), (object)level), "\n"), "スコア : "), (object)score);
+		else
+			scorestage.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Stage : ", (object)(stage + 1)), "-"), (object)level), "\n"), "Score : "), (object)score);
+		// The sixth level saves through LifeBonus. Other levels save level and running score here,
+		// so a reload resumes at the next level.
+		if (level == 6)
+			StartCoroutine_Auto(LifeBonus());
+		else
+		{
+			PlayerPrefs.SetInt("Level", level);
+			PlayerPrefs.SetInt("Score", score);
+			PlayerPrefs.Save();
+		}
+	}
+
+	public virtual IEnumerator LifeBonus()
+	{
+		state = false;
+		life = PlayerPrefs.GetInt("Life", 0);
+		PlayerPrefs.SetInt("Life", 3);
+		PlayerPrefs.SetInt(RuntimeServices.op_Addition("StageClear", (object)stage), 1);
+		// The high score is stored with the life bonus already added. For example, a score of 500
+		// with 2 lives left stores 600. The lives are read before Life is reset to 3 for the next
+		// stage.
+		PlayerPrefs.SetInt(RuntimeServices.op_Addition("StageHighscore", (object)stage), score + (life * 50));
+		// num is the final total shown on the stage label. The animated count below only changes
+		// score and scoreLabel.
+		int num = score + (life * 50);
+		bool next = true;
+		// Stage 5 is the last one: it is not advanced, and no next button is offered.
+		if (stage != 5) stage++; else next = false;
+		score = 0;
+		PlayerPrefs.SetInt("Level", 0);
+		PlayerPrefs.SetInt("Score", score);
+		PlayerPrefs.SetInt("Stage", stage);
+		// Progress is saved before the bonus animation, so leaving during the count still keeps
+		// the cleared stage.
+		PlayerPrefs.Save();
+		yield return new WaitForSeconds(0.5f);
+		stageLabel.text = string.Empty;
+		flipBonusLabel.text = string.Empty;
+		if (Application.systemLanguage.ToString() == "Japanese")
+			doneLabel.text = "クリアボーナス";
+		else
+			doneLabel.text = "Clear Bonus";
+		yield return new WaitForSeconds(1.5f);
+		audio.clip = bonusClip;
+		audio.pitch = 1.6f;
+		audio.volume = 0.7f;
+		int i = 0;
+		// Every remaining life needs a matching bear entry; each one counts up 50 points one by
+		// one.
+		while (i < life)
+		{
+			iTween.ScaleTo(bear[i], iTween.Hash(new object[] { "y", 100, "x", 100, "time", 0.5f }));
+			yield return new WaitForSeconds(0.2f);
+			iTween.ScaleTo(bear[i], iTween.Hash(new object[] { "y", 0, "x", 0, "time", 1f }));
+			audio.Play();
+			int j = 0;
+			while (j < 50)
+			{
+				score++;
+				if (Application.systemLanguage.ToString() == "Japanese")
+					scoreLabel.text = RuntimeServices.op_Addition("+", (object)score);
+				else
+					scoreLabel.text = RuntimeServices.op_Addition("+", (object)score);
+				yield return new WaitForSeconds(0.005f);
+				j++;
+			}
+			yield return new WaitForSeconds(0.3f);
+			i++;
+		}
+		// When next is true, stage has already been advanced, so stage itself is the 1-based
+		// number of the stage just cleared. On the last stage it was not advanced, so stage + 1 is
+		// used.
+		if (next)
+		{
+			if (Application.systemLanguage.ToString() == "Japanese")
+				scorestage.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("ステージ : ", (object)stage), "-"), (object)level), "\n"), "スコア : "), (object)num);
+			else
+				scorestage.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Stage : ", (object)stage), "-"), (object)level), "\n"), "Score : "), (object)num);
+		}
+		else if (Application.systemLanguage.ToString() == "Japanese")
+			scorestage.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("ステージ : ", (object)(stage + 1)), "-"), (object)level), "\n"), "スコア : "), (object)num);
+		else
+			scorestage.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Stage : ", (object)(stage + 1)), "-"), (object)level), "\n"), "Score : "), (object)num);
+		audio.clip = clearClip;
+		audio.Play();
+		doneLabelObj.transform.localPosition = new Vector3(-27.13934f, 105.3813f, 0);
+		scoreLabel.text = string.Empty;
+		if (next)
+		{
+			if (Application.systemLanguage.ToString() == "Japanese")
+				doneLabel.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("ステージ", (object)stage), " クリア！");
+			else
+				doneLabel.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("Stage", (object)stage), " Clear!");
+			nextButton.SetActive(true);
+		}
+		else if (Application.systemLanguage.ToString() == "Japanese")
+			doneLabel.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("ステージ", (object)(stage + 1)), " クリア！");
+		else
+			doneLabel.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("Stage", (object)(stage + 1)), " Clear!");
+		quitButton.SetActive(true);
+	}
+
+	/// <summary>
+	/// After the first second, delay is set again every second for as long as this object lives.
+	/// </summary>
+	public virtual IEnumerator DelayStart()
+	{
+		while (true)
+		{
+			yield return new WaitForSeconds(1f);
+			delay = true;
+		}
+	}
+
+	/// <summary>
+	/// Setting reload to 1 makes Start on the reloaded scene resume play at the saved stage and
+	/// level.
+	/// </summary>
+	public virtual void NextLoad()
+	{
+		PlayerPrefs.SetInt("reload", 1);
+		PlayerPrefs.Save();
+		Application.LoadLevel(0);
+	}
+
+	/// <summary>
+	/// This static copy does the same as NextLoad without needing a Pool instance.
+	/// </summary>
+	public static void NextLoad2()
+	{
+		PlayerPrefs.SetInt("reload", 1);
+		PlayerPrefs.Save();
+		Application.LoadLevel(0);
+	}
+
+	/// <summary>
+	/// Going back to the menu restores 3 lives and sets reload to 0, so the reloaded scene opens in
+	/// idle mode.
+	/// </summary>
+	public virtual IEnumerator MainMenu()
+	{
+		PlayerPrefs.SetInt("reload", 0);
+		PlayerPrefs.SetInt("Life", 3);
+		PlayerPrefs.Save();
+		yield return new WaitForSeconds(0.3f);
+		Application.LoadLevel(0);
+	}
+
+	public virtual void Main()
+	{
+	}
+}
