@@ -1,5 +1,7 @@
 using UnityEngine;
 
+public delegate void ScoreHandler(int stage, int score);
+
 [System.Serializable]
 public class GameCenter : MonoBehaviour
 {

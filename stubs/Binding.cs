@@ -1,0 +1,36 @@
+// Stand-in for the native ad and leaderboard plug-in: no ad or leaderboard service is reached; each call
+// prints one line saying what was asked.
+using System;
+
+public class Binding
+{
+	public static void showSplash()
+	{
+		Asked("showSplash");
+	}
+
+	public static void showBackKeyAd()
+	{
+		Asked("showBackKeyAd");
+	}
+
+	public static void showLeaderBoard()
+	{
+		Asked("showLeaderBoard");
+	}
+
+	public static void showMoreGames()
+	{
+		Asked("showMoreGames");
+	}
+
+	public static void showRecommend()
+	{
+		Asked("showRecommend");
+	}
+
+	static void Asked(string what)
+	{
+		Console.WriteLine("Binding: " + what);
+	}
+}
