@@ -19,7 +19,12 @@ public static class Program
 		}
 		Start();
 		string line;
-		while ((line = Console.ReadLine()) != null && line.Trim() != "quit") Console.Write(Command(line));
+		while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
+		{
+			Console.WriteLine("> " + line);
+			Console.Write(Command(line));
+		}
+		Console.WriteLine("> quit");
 		Console.Write(Command("quit"));
 	}
 
@@ -35,7 +40,7 @@ public static class Program
 	/// <summary>Runs one command; returns what it prints, then the active labels.</summary>
 	public static string Command(string line)
 	{
-		var text = new StringBuilder("> " + line + "\n");
+		var text = new StringBuilder();
 		var w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		try
 		{

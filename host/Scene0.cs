@@ -107,6 +107,7 @@ public static class Scene0
 		var mesh = Part("PlayerMesh", player, true);
 		Body("Body", "Player2").transform.parent = player.transform;
 		var rootJoint = Joint("RootJoint", player, 0, 0);
+		rootJoint.position = new Vector3(-0.26f, 0.3f, 0);
 		var chest = Joint("Chest", player, 0, 6.865494f);
 		var head = Joint("Head", player, 0, 0);
 		var leftFoot = Joint("LeftFoot", player, 0, 85.66769f);
