@@ -29,6 +29,12 @@ public class Binding
 		Asked("showRecommend");
 	}
 
+	/// <summary>Reports a score to the leaderboard of that id.</summary>
+	public static void reportScore(string leaderboardId, int score)
+	{
+		Asked("reportScore " + leaderboardId + " " + score);
+	}
+
 	static void Asked(string what)
 	{
 		Console.WriteLine("Binding: " + what);

@@ -45,5 +45,6 @@ public class GameCenter : MonoBehaviour
 	internal static void SubmitStageScore(int stage, int score)
 	{
 		string id = "com.example.PoolDive.HighScore" + stage;
+		Binding.reportScore(id, score);
 	}
 }

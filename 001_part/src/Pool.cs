@@ -521,6 +521,7 @@ public class Pool : MonoBehaviour
 		// with 2 lives left stores 600. The lives are read before Life is reset to 3 for the next
 		// stage.
 		PlayerPrefs.SetInt(RuntimeServices.op_Addition("StageHighscore", (object)stage), score + (life * 50));
+		GameCenter.sendScore(stage, score + (life * 50));
 		// num is the final total shown on the stage label. The animated count below only changes
 		// score and scoreLabel.
 		int num = score + (life * 50);
