@@ -12,16 +12,8 @@ public class StageTests
 	const string Crash = "collide Player Field\nwait 1.2";
 
 	/// <summary>Stage 1 from the menu after one crash (two lives left), its six levels dived.</summary>
-	public static void ClearStage1()
-	{
-		Play.Start();
-		Play.Do("wait 0.1\nclick Menu GotoStage1\nwait 0.1\n" + Crash + "\nwait 0.1");
-		for (int level = 0; level < 6; level++)
-		{
-			Play.Do(level < 3 ? FrontDive : BackDive);
-			if (level < 5) Play.Do(Next);
-		}
-	}
+	public static readonly string ClearStage1 = "wait 0.1\nclick Menu GotoStage1\nwait 0.1\n" + Crash + "\nwait 0.1\n"
+		+ string.Join("\n" + Next + "\n", FrontDive, FrontDive, FrontDive, BackDive, BackDive, BackDive);
 
 	[Fact]
 	public void AStageStartsOnceTheOneBeforeIsClearedAndIsLaidOutByStageAndLevel()
@@ -141,7 +133,8 @@ public class StageTests
 	[Fact]
 	public void ClearingAStageCountsTheLifeBonusStoresTheHighscoreAndOpensTheNext()
 	{
-		ClearStage1();
+		Play.Start();
+		Play.Do(ClearStage1);
 		Assert.Contains("DoneLabel: Clear Bonus\n", Play.Do("wait 1"));
 		Assert.False(Play.Object("NextButton").activeSelf);
 		Assert.Equal((1, 949, 1, 0, 0, 3), (PlayerPrefs.GetInt("StageClear0"), PlayerPrefs.GetInt("StageHighscore0"),
