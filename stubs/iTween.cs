@@ -5,6 +5,7 @@
 // kind replaces the one running.
 using System;
 using System.Collections;
+using System.Linq;
 using UnityEngine;
 
 public class iTween : MonoBehaviour
@@ -39,8 +40,7 @@ public class iTween : MonoBehaviour
 
 	static void Launch(GameObject target, Hashtable args, bool scale, bool reverse)
 	{
-		var running = (iTween)target.GetComponent(typeof(iTween));
-		if (running && running.scale == scale)
+		foreach (var running in target.components.OfType<iTween>().Where(t => t.enabled && t.scale == scale).ToArray())
 		{
 			running.enabled = false;
 			Destroy(running);

@@ -11,6 +11,8 @@ static class Play
 {
 	public static void Start(SystemLanguage language = SystemLanguage.English, int width = 1280, int height = 720)
 	{
+		string previous = Environment.GetEnvironmentVariable("PLAYERPREFS");
+		if (previous != null) File.Delete(previous);
 		Environment.SetEnvironmentVariable("PLAYERPREFS", Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt"));
 		Application.systemLanguage = language;
 		Screen.width = width;
