@@ -32,8 +32,6 @@ public static class Program
 	public static void Start()
 	{
 		Engine.builder = index => Scene0.Build();
-		Input.fingerOn = false;
-		Input.backKey = false;
 		Engine.LoadLevel(0);
 	}
 
