@@ -146,6 +146,9 @@ public class StageTests
 		Assert.Contains("QuitButtonLabel: Menu\n", shown);
 
 		Assert.Contains("Highscore1: Highscore\\n\\n949\n", Play.Do("click Pool MainMenu\nwait 0.5"));
+		// A replay with a lower total, 899 after two crashes, keeps the better high score.
+		Assert.Contains("Score : 899\n", Play.Do(ClearStage1.Replace(Crash, Crash + "\n" + Crash) + "\nwait 5"));
+		Assert.Contains("Highscore1: Highscore\\n\\n949\n", Play.Do("click Pool MainMenu\nwait 0.5"));
 		Assert.Contains("StageLabel: Stage 2-1\n", Play.Do("click Menu GotoStage2\nwait 0.1"));
 
 		PlayerPrefs.SetInt("Stage", 5);

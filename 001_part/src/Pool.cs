@@ -98,8 +98,8 @@ public class Pool : MonoBehaviour
 		stage = PlayerPrefs.GetInt("Stage", 0);
 		level = PlayerPrefs.GetInt("Level", 0);
 		state = false;
-		// A reload value of 1 means play resumes at the saved stage and level. A value of 2
-		// restarts from stage 0. Anything else leaves the scene idle on the first base.
+		// A reload value of 1 means play resumes at the saved stage and level. Any other value leaves
+		// the scene idle on the first base; 2 is the tutorial, which Howto runs, and sets stage 0.
 		if (PlayerPrefs.GetInt("reload", 0) == 1)
 			state = true;
 		else if (PlayerPrefs.GetInt("reload", 0) == 2)
@@ -520,7 +520,8 @@ public class Pool : MonoBehaviour
 		// The high score is stored with the life bonus already added. For example, a score of 500
 		// with 2 lives left stores 600. The lives are read before Life is reset to 3 for the next
 		// stage.
-		PlayerPrefs.SetInt(RuntimeServices.op_Addition("StageHighscore", (object)stage), score + (life * 50));
+		if (score + (life * 50) > PlayerPrefs.GetInt(RuntimeServices.op_Addition("StageHighscore", (object)stage), 0))
+			PlayerPrefs.SetInt(RuntimeServices.op_Addition("StageHighscore", (object)stage), score + (life * 50));
 		GameCenter.sendScore(stage, score + (life * 50));
 		// num is the final total shown on the stage label. The animated count below only changes
 		// score and scoreLabel.
