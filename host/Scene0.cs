@@ -1,5 +1,5 @@
-// Builds scene 0 as the game's scene holds it, since engine scenes are not written: every script of 001_part
-// and 002_part on its object, the fields the scripts read, tags and first active states. Art and sound are
+// Builds scene 0 as the game's scene holds it, since engine scenes are not written: every script in src/
+// on its object, the fields the scripts read, tags and first active states. Art and sound are
 // blank placeholders: sprites are bare objects, an AudioClip a named object. One scene serves the menu, stage
 // play and the tutorial, as the stored "reload" value says. A label holds English text only where no script
 // sets it in English.
