@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using UnityEngine;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class Pool : MonoBehaviour
@@ -285,15 +284,15 @@ public class Pool : MonoBehaviour
 			scorestage = (UILabel)scoreStageLabel.GetComponent("UILabel");
 			if (Application.systemLanguage.ToString() == "Japanese")
 			{
-				scorestage.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("ステージ : ", (object)num), "-"), (object)(level + 1)), "\n"), "スコア : "), (object)score);
-				stageLabel.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("ステージ ", (object)num), "-"), (object)(level + 1));
+				scorestage.text = "ステージ : " + num + "-" + (level + 1) + "\nスコア : " + score;
+				stageLabel.text = "ステージ " + num + "-" + (level + 1);
 				nextButtonLabel.text = "次へ";
 				quitButtonLabel.text = "メニュー";
 			}
 			else
 			{
-				stageLabel.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Stage ", (object)num), "-"), (object)(level + 1));
-				scorestage.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Stage : ", (object)num), "-"), (object)(level + 1)), "\n"), "Score : "), (object)score);
+				stageLabel.text = "Stage " + num + "-" + (level + 1);
+				scorestage.text = "Stage : " + num + "-" + (level + 1) + "\nScore : " + score;
 			}
 			hit = false;
 			isSplash = false;
@@ -449,9 +448,9 @@ public class Pool : MonoBehaviour
 		Destroy(splash, 0.5f);
 		yield return new WaitForSeconds(0.8f);
 		if (Application.systemLanguage.ToString() == "Japanese")
-			scoreLabel.text = RuntimeServices.op_Addition("スコア ", (object)i);
+			scoreLabel.text = "スコア " + i;
 		else
-			scoreLabel.text = RuntimeServices.op_Addition("SCORE ", (object)i);
+			scoreLabel.text = "SCORE " + i;
 		audio.clip = scoreClip;
 		audio.Play();
 		scorePanel.SetActive(true);
@@ -471,17 +470,17 @@ public class Pool : MonoBehaviour
 			if (Charactor.rotationState == 0)
 			{
 				if (Application.systemLanguage.ToString() == "Japanese")
-					flipBonusLabel.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition((object)Charactor.rotationCount, " x フロントフリップボーナス\n+"), (object)(Charactor.rotationCount * 50));
+					flipBonusLabel.text = Charactor.rotationCount + " x フロントフリップボーナス\n+" + (Charactor.rotationCount * 50);
 				else
-					flipBonusLabel.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition((object)Charactor.rotationCount, " x frontflip bonus\n+"), (object)(Charactor.rotationCount * 50));
+					flipBonusLabel.text = Charactor.rotationCount + " x frontflip bonus\n+" + (Charactor.rotationCount * 50);
 			}
 			else if (Application.systemLanguage.ToString() == "Japanese")
 			{
-				flipBonusLabel.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition((object)Charactor.rotationCount, " x バックフリップボーナス\n+"), (object)(Charactor.rotationCount * 50));
+				flipBonusLabel.text = Charactor.rotationCount + " x バックフリップボーナス\n+" + (Charactor.rotationCount * 50);
 			}
 			else
 			{
-				flipBonusLabel.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition((object)Charactor.rotationCount, " x backflip bonus\n+"), (object)(Charactor.rotationCount * 50));
+				flipBonusLabel.text = Charactor.rotationCount + " x backflip bonus\n+" + (Charactor.rotationCount * 50);
 			}
 			// Each flip adds 50. For example, 3 flips on an 88 dive make 88 + 150 = 238.
 			i += Charactor.rotationCount * 50;
@@ -496,9 +495,9 @@ public class Pool : MonoBehaviour
 		audio.Play();
 		score += i;
 		if (Application.systemLanguage.ToString() == "Japanese")
-			scorestage.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("ステージ : ", (object)(stage + 1)), "-"), (object)level), "\n"), "スコア : "), (object)score);
+			scorestage.text = "ステージ : " + (stage + 1) + "-" + level + "\nスコア : " + score;
 		else
-			scorestage.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Stage : ", (object)(stage + 1)), "-"), (object)level), "\n"), "Score : "), (object)score);
+			scorestage.text = "Stage : " + (stage + 1) + "-" + level + "\nScore : " + score;
 		// The sixth level saves through LifeBonus. Other levels save level and running score here,
 		// so a reload resumes at the next level.
 		if (level == 6)
@@ -516,12 +515,12 @@ public class Pool : MonoBehaviour
 		state = false;
 		life = PlayerPrefs.GetInt("Life", 0);
 		PlayerPrefs.SetInt("Life", 3);
-		PlayerPrefs.SetInt(RuntimeServices.op_Addition("StageClear", (object)stage), 1);
+		PlayerPrefs.SetInt("StageClear" + stage, 1);
 		// The high score is stored with the life bonus already added. For example, a score of 500
 		// with 2 lives left stores 600. The lives are read before Life is reset to 3 for the next
 		// stage.
-		if (score + (life * 50) > PlayerPrefs.GetInt(RuntimeServices.op_Addition("StageHighscore", (object)stage), 0))
-			PlayerPrefs.SetInt(RuntimeServices.op_Addition("StageHighscore", (object)stage), score + (life * 50));
+		if (score + (life * 50) > PlayerPrefs.GetInt("StageHighscore" + stage, 0))
+			PlayerPrefs.SetInt("StageHighscore" + stage, score + (life * 50));
 		GameCenter.sendScore(stage, score + (life * 50));
 		// num is the final total shown on the stage label. The animated count below only changes
 		// score and scoreLabel.
@@ -561,9 +560,9 @@ public class Pool : MonoBehaviour
 			{
 				score++;
 				if (Application.systemLanguage.ToString() == "Japanese")
-					scoreLabel.text = RuntimeServices.op_Addition("+", (object)score);
+					scoreLabel.text = "+" + score;
 				else
-					scoreLabel.text = RuntimeServices.op_Addition("+", (object)score);
+					scoreLabel.text = "+" + score;
 				yield return new WaitForSeconds(0.005f);
 				j++;
 			}
@@ -576,14 +575,14 @@ public class Pool : MonoBehaviour
 		if (next)
 		{
 			if (Application.systemLanguage.ToString() == "Japanese")
-				scorestage.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("ステージ : ", (object)stage), "-"), (object)level), "\n"), "スコア : "), (object)num);
+				scorestage.text = "ステージ : " + stage + "-" + level + "\nスコア : " + num;
 			else
-				scorestage.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Stage : ", (object)stage), "-"), (object)level), "\n"), "Score : "), (object)num);
+				scorestage.text = "Stage : " + stage + "-" + level + "\nScore : " + num;
 		}
 		else if (Application.systemLanguage.ToString() == "Japanese")
-			scorestage.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("ステージ : ", (object)(stage + 1)), "-"), (object)level), "\n"), "スコア : "), (object)num);
+			scorestage.text = "ステージ : " + (stage + 1) + "-" + level + "\nスコア : " + num;
 		else
-			scorestage.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Stage : ", (object)(stage + 1)), "-"), (object)level), "\n"), "Score : "), (object)num);
+			scorestage.text = "Stage : " + (stage + 1) + "-" + level + "\nScore : " + num;
 		audio.clip = clearClip;
 		audio.Play();
 		doneLabelObj.transform.localPosition = new Vector3(-27.13934f, 105.3813f, 0);
@@ -591,15 +590,15 @@ public class Pool : MonoBehaviour
 		if (next)
 		{
 			if (Application.systemLanguage.ToString() == "Japanese")
-				doneLabel.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("ステージ", (object)stage), " クリア！");
+				doneLabel.text = "ステージ" + stage + " クリア！";
 			else
-				doneLabel.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("Stage", (object)stage), " Clear!");
+				doneLabel.text = "Stage" + stage + " Clear!";
 			nextButton.SetActive(true);
 		}
 		else if (Application.systemLanguage.ToString() == "Japanese")
-			doneLabel.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("ステージ", (object)(stage + 1)), " クリア！");
+			doneLabel.text = "ステージ" + (stage + 1) + " クリア！";
 		else
-			doneLabel.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("Stage", (object)(stage + 1)), " Clear!");
+			doneLabel.text = "Stage" + (stage + 1) + " Clear!";
 		quitButton.SetActive(true);
 	}
 
