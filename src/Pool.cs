@@ -224,7 +224,7 @@ public class Pool : MonoBehaviour
 					player.transform.position = pl3;
 
 					delay = false;
-					StartCoroutine_Auto(DelayStart());
+					StartCoroutine(DelayStart());
 					break;
 				}
 			case 5:
@@ -252,7 +252,7 @@ public class Pool : MonoBehaviour
 					player.transform.position = pl3;
 
 					delay = false;
-					StartCoroutine_Auto(DelayStart());
+					StartCoroutine(DelayStart());
 					break;
 				}
 			default:
@@ -422,7 +422,7 @@ public class Pool : MonoBehaviour
 			float angle = rootJoint.localEulerAngles.z;
 			// Only an entry angle strictly between 180 and 240 degrees scores, and only once per
 			// dive; hit and Charactor.coll stop a second trigger from starting ClearStage again.
-			if (Charactor.touchRelease == true && !Charactor.coll && !hit && other.tag == "Player2" && !(angle <= 180) && !(angle >= 240)) StartCoroutine_Auto(ClearStage(angle));
+			if (Charactor.touchRelease == true && !Charactor.coll && !hit && other.tag == "Player2" && !(angle <= 180) && !(angle >= 240)) StartCoroutine(ClearStage(angle));
 		}
 	}
 
@@ -501,7 +501,7 @@ public class Pool : MonoBehaviour
 		// The sixth level saves through LifeBonus. Other levels save level and running score here,
 		// so a reload resumes at the next level.
 		if (level == 6)
-			StartCoroutine_Auto(LifeBonus());
+			StartCoroutine(LifeBonus());
 		else
 		{
 			PlayerPrefs.SetInt("Level", level);

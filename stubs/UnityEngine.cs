@@ -146,11 +146,6 @@ namespace UnityEngine
 		{
 			return Engine.Run(this, routine);
 		}
-
-		public Coroutine StartCoroutine_Auto(IEnumerator routine)
-		{
-			return Engine.Run(this, routine);
-		}
 	}
 
 	/// <summary>
