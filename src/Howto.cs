@@ -77,14 +77,14 @@ public class Howto : UnityEngine.MonoBehaviour
 		this.rotateForce = 0;
 		// Grows the front-flip hint in from triple size over 2 s. It is hidden again during the
 		// 3–6 s crouch phase.
-		iTween.ScaleFrom(this.frontflip, iTween.Hash(new object[]{
+		iTween.ScaleFrom(this.frontflip, iTween.Hash(
 			"y",
 			3,
 			"x",
 			3,
 			"time",
 			2f
-		}));
+		));
 		this.frontflip.SetActive(true);
 		this.backflip.SetActive(false);
 		// lastPoint is only written here and never read in this class.
@@ -229,22 +229,22 @@ public class Howto : UnityEngine.MonoBehaviour
 				} else {
 					this.howtoScript.text = "The distance jumped changes\ndepending on the length of time\ntouching the screen.";
 				}
-				iTween.ScaleTo(this.backflip, iTween.Hash(new object[]{
+				iTween.ScaleTo(this.backflip, iTween.Hash(
 					"y",
 					0,
 					"x",
 					0,
 					"time",
 					0.5f
-				}));
-				iTween.ScaleTo(this.frontflip, iTween.Hash(new object[]{
+				));
+				iTween.ScaleTo(this.frontflip, iTween.Hash(
 					"y",
 					0,
 					"x",
 					0,
 					"time",
 					0.5f
-				}));
+				));
 				this.rigidbody.Sleep();
 				// The crouch stops once the body has tilted 10° forward on x. Limbs bend and the
 				// body sinks at a rate scaled by deltaTime until then.

@@ -133,7 +133,7 @@ public class MenuController : UnityEngine.MonoBehaviour
 			// Places the main buttons at y = 135 on the menu screen.
 			buttonsPosition.y = 135;
 			this.mainMenuButtons.transform.localPosition = buttonsPosition;
-			iTween.MoveTo(this.bearBg, iTween.Hash(new object[]{
+			iTween.MoveTo(this.bearBg, iTween.Hash(
 				"y",
 				300,
 				"x",
@@ -142,7 +142,7 @@ public class MenuController : UnityEngine.MonoBehaviour
 				1f,
 				"islocal",
 				true
-			}));
+			));
 		} else {
 			// Stage play: music resumes without fading, and startFlag is set before the stage
 			// runs.
@@ -208,18 +208,18 @@ public class MenuController : UnityEngine.MonoBehaviour
 
 	public virtual void StageSelection()
 	{
-		iTween.MoveTo(this.mainMenuButtons, iTween.Hash(new object[]{
+		iTween.MoveTo(this.mainMenuButtons, iTween.Hash(
 			"x",
 			-1.5f,
 			"time",
 			0.8f
-		}));
-		iTween.MoveTo(this.stageButtons, iTween.Hash(new object[]{
+		));
+		iTween.MoveTo(this.stageButtons, iTween.Hash(
 			"x",
 			0,
 			"time",
 			0.8f
-		}));
+		));
 	}
 
 	public virtual void Howto()
@@ -232,23 +232,23 @@ public class MenuController : UnityEngine.MonoBehaviour
 
 	public virtual void GotoMenu()
 	{
-		iTween.MoveTo(this.stageButtons, iTween.Hash(new object[]{
+		iTween.MoveTo(this.stageButtons, iTween.Hash(
 			"x",
 			1.5f,
 			"time",
 			0.8f
-		}));
+		));
 		// Snaps the main buttons off to the left first, so the tween always slides them in from x
 		// = -600.
 		var menuPosition = this.mainMenuButtons.transform.localPosition;
 		menuPosition.x = -600;
 		this.mainMenuButtons.transform.localPosition = menuPosition;
-		iTween.MoveTo(this.mainMenuButtons, iTween.Hash(new object[]{
+		iTween.MoveTo(this.mainMenuButtons, iTween.Hash(
 			"x",
 			0,
 			"time",
 			0.8f
-		}));
+		));
 	}
 
 	public virtual void GotoStage1()

@@ -316,8 +316,7 @@ public class Pool : MonoBehaviour
 					if (cam.transform.position.y < 1.387301f && !iTweenState)
 					{
 						iTweenState = true;
-						Hashtable args = iTween.Hash(new object[] { "y", 1.387301f, "time", 3f });
-						iTween.MoveTo(cam, args);
+						iTween.MoveTo(cam, iTween.Hash("y", 1.387301f, "time", 3f));
 					}
 					else if (cam.transform.position.y > 1.37f && !ready)
 					{
@@ -326,13 +325,13 @@ public class Pool : MonoBehaviour
 						if (level < 3)
 						{
 							backflip.SetActive(false);
-							iTween.ScaleFrom(frontflip, iTween.Hash(new object[] { "y", 3, "x", 3, "time", 2f }));
+							iTween.ScaleFrom(frontflip, iTween.Hash("y", 3, "x", 3, "time", 2f));
 							frontflip.SetActive(true);
 						}
 						else
 						{
 							frontflip.SetActive(false);
-							iTween.ScaleFrom(backflip, iTween.Hash(new object[] { "y", 3, "x", 3, "time", 2f }));
+							iTween.ScaleFrom(backflip, iTween.Hash("y", 3, "x", 3, "time", 2f));
 							backflip.SetActive(true);
 						}
 						flipPanel.SetActive(true);
@@ -352,8 +351,7 @@ public class Pool : MonoBehaviour
 					if (cam.transform.position.y < 3.05f && !iTweenState)
 					{
 						iTweenState = true;
-						Hashtable args2 = iTween.Hash(new object[] { "y", 3.05f, "time", 3f });
-						iTween.MoveTo(cam, args2);
+						iTween.MoveTo(cam, iTween.Hash("y", 3.05f, "time", 3f));
 					}
 					else if (cam.transform.position.y > 3.04f && !ready)
 					{
@@ -361,13 +359,13 @@ public class Pool : MonoBehaviour
 						if (level < 3)
 						{
 							backflip.SetActive(false);
-							iTween.ScaleFrom(frontflip, iTween.Hash(new object[] { "y", 3, "x", 3, "time", 2f }));
+							iTween.ScaleFrom(frontflip, iTween.Hash("y", 3, "x", 3, "time", 2f));
 							frontflip.SetActive(true);
 						}
 						else
 						{
 							frontflip.SetActive(false);
-							iTween.ScaleFrom(backflip, iTween.Hash(new object[] { "y", 3, "x", 3, "time", 2f }));
+							iTween.ScaleFrom(backflip, iTween.Hash("y", 3, "x", 3, "time", 2f));
 							backflip.SetActive(true);
 						}
 						flipPanel.SetActive(true);
@@ -387,13 +385,13 @@ public class Pool : MonoBehaviour
 						if (level < 3)
 						{
 							backflip.SetActive(false);
-							iTween.ScaleFrom(frontflip, iTween.Hash(new object[] { "y", 3, "x", 3, "time", 2f }));
+							iTween.ScaleFrom(frontflip, iTween.Hash("y", 3, "x", 3, "time", 2f));
 							frontflip.SetActive(true);
 						}
 						else
 						{
 							frontflip.SetActive(false);
-							iTween.ScaleFrom(backflip, iTween.Hash(new object[] { "y", 3, "x", 3, "time", 2f }));
+							iTween.ScaleFrom(backflip, iTween.Hash("y", 3, "x", 3, "time", 2f));
 							backflip.SetActive(true);
 						}
 						flipPanel.SetActive(true);
@@ -422,7 +420,7 @@ public class Pool : MonoBehaviour
 			float angle = rootJoint.localEulerAngles.z;
 			// Only an entry angle strictly between 180 and 240 degrees scores, and only once per
 			// dive; hit and Charactor.coll stop a second trigger from starting ClearStage again.
-			if (Charactor.touchRelease == true && !Charactor.coll && !hit && other.tag == "Player2" && !(angle <= 180) && !(angle >= 240)) StartCoroutine(ClearStage(angle));
+			if (Charactor.touchRelease && !Charactor.coll && !hit && other.tag == "Player2" && angle > 180 && angle < 240) StartCoroutine(ClearStage(angle));
 		}
 	}
 
@@ -434,11 +432,11 @@ public class Pool : MonoBehaviour
 		isSplash = true;
 		audio.Play();
 		splash.SetActive(true);
-		int i = default(int);
+		int i;
 		// The base score is 100 minus the distance from 210 degrees. For example, 222 gives 88 and
 		// 190 gives 80. Since the angle is above 180 and below 240, the result falls between about
 		// 70 and 100.
-		if (!(angle <= 210f))
+		if (angle > 210f)
 			i = (int)Mathf.Round(100f - (angle - 210f));
 		else
 			i = (int)Mathf.Round(100f - (210f - angle));
@@ -463,8 +461,7 @@ public class Pool : MonoBehaviour
 			nextButton.SetActive(false);
 			quitButton.SetActive(false);
 		}
-		Hashtable hashtable = iTween.Hash(new object[] { "x", 0, "time", 0.5f });
-		iTween.MoveTo(scorePanel, hashtable);
+		iTween.MoveTo(scorePanel, iTween.Hash("x", 0, "time", 0.5f));
 		if (Charactor.rotationCount > 0)
 		{
 			if (Charactor.rotationState == 0)
@@ -551,9 +548,9 @@ public class Pool : MonoBehaviour
 		// one.
 		while (i < life)
 		{
-			iTween.ScaleTo(bear[i], iTween.Hash(new object[] { "y", 100, "x", 100, "time", 0.5f }));
+			iTween.ScaleTo(bear[i], iTween.Hash("y", 100, "x", 100, "time", 0.5f));
 			yield return new WaitForSeconds(0.2f);
-			iTween.ScaleTo(bear[i], iTween.Hash(new object[] { "y", 0, "x", 0, "time", 1f }));
+			iTween.ScaleTo(bear[i], iTween.Hash("y", 0, "x", 0, "time", 1f));
 			audio.Play();
 			int j = 0;
 			while (j < 50)
