@@ -150,53 +150,38 @@ public class Pool : MonoBehaviour
 				{
 					var f = flipPanel.transform.localPosition;
 					f.x = -195;
+					f.y = -70;
 					flipPanel.transform.localPosition = f;
-
-					var v = flipPanel.transform.localPosition;
-					v.y = -70;
-					flipPanel.transform.localPosition = v;
 
 					var pl = player.transform.position;
 					pl.x = -0.26f;
+					pl.y = 0.36f;
 					player.transform.position = pl;
-
-					var pl2 = player.transform.position;
-					pl2.y = 0.36f;
-					player.transform.position = pl2;
 					break;
 				}
 			case 2:
 				{
 					var f = flipPanel.transform.localPosition;
 					f.x = -170;
+					f.y = 135;
 					flipPanel.transform.localPosition = f;
 
-					var v = flipPanel.transform.localPosition;
-					v.y = 135;
-					flipPanel.transform.localPosition = v;
-
-					var pl2 = player.transform.position;
-					pl2.y = 0.5556682f;
-					player.transform.position = pl2;
+					var pl = player.transform.position;
+					pl.y = 0.5556682f;
+					player.transform.position = pl;
 					break;
 				}
 			case 3:
 				{
 					var f = flipPanel.transform.localPosition;
 					f.x = -120;
+					f.y = 345;
 					flipPanel.transform.localPosition = f;
-
-					var v = flipPanel.transform.localPosition;
-					v.y = 345;
-					flipPanel.transform.localPosition = v;
 
 					var pl = player.transform.position;
 					pl.x = -0.184f;
+					pl.y = 0.758f;
 					player.transform.position = pl;
-
-					var pl2 = player.transform.position;
-					pl2.y = 0.758f;
-					player.transform.position = pl2;
 					break;
 				}
 			case 4:
@@ -205,23 +190,14 @@ public class Pool : MonoBehaviour
 
 					var f = flipPanel.transform.localPosition;
 					f.x = -202;
+					f.y = 354;
 					flipPanel.transform.localPosition = f;
-
-					var v = flipPanel.transform.localPosition;
-					v.y = 354;
-					flipPanel.transform.localPosition = v;
 
 					var pl = player.transform.position;
 					pl.x = -0.270616f;
+					pl.y = 1.587302f;
+					pl.z = 0.1499549f;
 					player.transform.position = pl;
-
-					var pl2 = player.transform.position;
-					pl2.y = 1.587302f;
-					player.transform.position = pl2;
-
-					var pl3 = player.transform.position;
-					pl3.z = 0.1499549f;
-					player.transform.position = pl3;
 
 					delay = false;
 					StartCoroutine(DelayStart());
@@ -231,25 +207,16 @@ public class Pool : MonoBehaviour
 				{
 					flipPanel.SetActive(false);
 
-					var f2 = flipPanel.transform.localPosition;
-					f2.x = -140;
-					flipPanel.transform.localPosition = f2;
-
-					var v = flipPanel.transform.localPosition;
-					v.y = 350;
-					flipPanel.transform.localPosition = v;
+					var f = flipPanel.transform.localPosition;
+					f.x = -140;
+					f.y = 350;
+					flipPanel.transform.localPosition = f;
 
 					var pl = player.transform.position;
 					pl.x = -0.2095232f;
+					pl.y = 3.256143f;
+					pl.z = 0.29f;
 					player.transform.position = pl;
-
-					var pl2 = player.transform.position;
-					pl2.y = 3.256143f;
-					player.transform.position = pl2;
-
-					var pl3 = player.transform.position;
-					pl3.z = 0.29f;
-					player.transform.position = pl3;
 
 					delay = false;
 					StartCoroutine(DelayStart());
@@ -259,11 +226,8 @@ public class Pool : MonoBehaviour
 				{
 					var f = flipPanel.transform.localPosition;
 					f.x = -160;
+					f.y = -158;
 					flipPanel.transform.localPosition = f;
-
-					var v = flipPanel.transform.localPosition;
-					v.y = -158;
-					flipPanel.transform.localPosition = v;
 					break;
 				}
 		}
@@ -372,9 +336,9 @@ public class Pool : MonoBehaviour
 					}
 					else
 					{
-						float z = Mathf.Clamp(player.transform.position.y - 0.2f, 0.56f, 3.05f);
+						float y = Mathf.Clamp(player.transform.position.y - 0.2f, 0.56f, 3.05f);
 						var p = cam.transform.position;
-						p.y = z;
+						p.y = y;
 						cam.transform.position = p;
 					}
 					break;
