@@ -10,26 +10,26 @@ public class ScreenScaler : MonoBehaviour
 	/// </summary>
 	public Transform[] scaleObj;
 
-	private float w;
+	private float referenceWidth;
 
-	private float width;
+	private float scale;
 
 	public virtual void Start()
 	{
-		this.w = 720f;
-		if (Screen.width > 720)
+		this.referenceWidth = 720f;
+		if (Screen.width > this.referenceWidth)
 		{
-			this.width = 1f;
+			this.scale = 1f;
 		}
 		else
 		{
 			// Width 360 gives factor 0.5; the factor multiplies each object's current scale, so
 			// running Start again shrinks objects further.
-			this.width = (float)Screen.width / this.w;
+			this.scale = Screen.width / this.referenceWidth;
 		}
 		for (int i = 0; i < this.scaleObj.Length; i++)
 		{
-			this.scaleObj[i].localScale = new Vector3(this.scaleObj[i].localScale.x * this.width, this.scaleObj[i].localScale.y * this.width, this.scaleObj[i].localScale.z * this.width);
+			this.scaleObj[i].localScale = new Vector3(this.scaleObj[i].localScale.x * this.scale, this.scaleObj[i].localScale.y * this.scale, this.scaleObj[i].localScale.z * this.scale);
 		}
 	}
 
