@@ -242,21 +242,21 @@ public class Pool : MonoBehaviour
 		{
 			ready = false;
 			score = PlayerPrefs.GetInt("Score", 0);
-			int num = stage + 1;
+			int stageNumber = stage + 1;
 			// scorestage is assigned only on this branch; ClearStage and LifeBonus write to it,
 			// and they can only start while state is true.
 			scorestage = (UILabel)scoreStageLabel.GetComponent("UILabel");
 			if (Application.systemLanguage.ToString() == "Japanese")
 			{
-				scorestage.text = "ステージ : " + num + "-" + (level + 1) + "\nスコア : " + score;
-				stageLabel.text = "ステージ " + num + "-" + (level + 1);
+				scorestage.text = "ステージ : " + stageNumber + "-" + (level + 1) + "\nスコア : " + score;
+				stageLabel.text = "ステージ " + stageNumber + "-" + (level + 1);
 				nextButtonLabel.text = "次へ";
 				quitButtonLabel.text = "メニュー";
 			}
 			else
 			{
-				stageLabel.text = "Stage " + num + "-" + (level + 1);
-				scorestage.text = "Stage : " + num + "-" + (level + 1) + "\nScore : " + score;
+				stageLabel.text = "Stage " + stageNumber + "-" + (level + 1);
+				scorestage.text = "Stage : " + stageNumber + "-" + (level + 1) + "\nScore : " + score;
 			}
 			hit = false;
 			isSplash = false;
@@ -396,23 +396,23 @@ public class Pool : MonoBehaviour
 		isSplash = true;
 		audio.Play();
 		splash.SetActive(true);
-		int i;
+		int points;
 		// The base score is 100 minus the distance from 210 degrees. For example, 222 gives 88 and
 		// 190 gives 80. Since the angle is above 180 and below 240, the result falls between about
 		// 70 and 100.
 		if (angle > 210f)
-			i = (int)Mathf.Round(100f - (angle - 210f));
+			points = (int)Mathf.Round(100f - (angle - 210f));
 		else
-			i = (int)Mathf.Round(100f - (210f - angle));
-		// num keeps the base score before any flip bonus, so the perfect sound plays only when the
+			points = (int)Mathf.Round(100f - (210f - angle));
+		// basePoints keeps the score before any flip bonus, so the perfect sound plays only when the
 		// angle rounds to exactly 210.
-		int num = i;
+		int basePoints = points;
 		Destroy(splash, 0.5f);
 		yield return new WaitForSeconds(0.8f);
 		if (Application.systemLanguage.ToString() == "Japanese")
-			scoreLabel.text = "スコア " + i;
+			scoreLabel.text = "スコア " + points;
 		else
-			scoreLabel.text = "SCORE " + i;
+			scoreLabel.text = "SCORE " + points;
 		audio.clip = scoreClip;
 		audio.Play();
 		scorePanel.SetActive(true);
@@ -444,17 +444,17 @@ public class Pool : MonoBehaviour
 				flipBonusLabel.text = Charactor.rotationCount + " x backflip bonus\n+" + (Charactor.rotationCount * 50);
 			}
 			// Each flip adds 50. For example, 3 flips on an 88 dive make 88 + 150 = 238.
-			i += Charactor.rotationCount * 50;
+			points += Charactor.rotationCount * 50;
 		}
 		else
 			flipBonusLabel.text = string.Empty;
 		yield return new WaitForSeconds(0.3f);
-		if (num == 100)
+		if (basePoints == 100)
 			audio.clip = perfectClip;
 		else
 			audio.clip = yearClip;
 		audio.Play();
-		score += i;
+		score += points;
 		if (Application.systemLanguage.ToString() == "Japanese")
 			scorestage.text = "ステージ : " + (stage + 1) + "-" + level + "\nスコア : " + score;
 		else
@@ -483,9 +483,9 @@ public class Pool : MonoBehaviour
 		if (score + (life * 50) > PlayerPrefs.GetInt("StageHighscore" + stage, 0))
 			PlayerPrefs.SetInt("StageHighscore" + stage, score + (life * 50));
 		GameCenter.sendScore(stage, score + (life * 50));
-		// num is the final total shown on the stage label. The animated count below only changes
+		// total is the final score shown on the stage label. The animated count below only changes
 		// score and scoreLabel.
-		int num = score + (life * 50);
+		int total = score + (life * 50);
 		bool next = true;
 		// Stage 5 is the last one: it is not advanced, and no next button is offered.
 		if (stage != 5) stage++; else next = false;
@@ -536,14 +536,14 @@ public class Pool : MonoBehaviour
 		if (next)
 		{
 			if (Application.systemLanguage.ToString() == "Japanese")
-				scorestage.text = "ステージ : " + stage + "-" + level + "\nスコア : " + num;
+				scorestage.text = "ステージ : " + stage + "-" + level + "\nスコア : " + total;
 			else
-				scorestage.text = "Stage : " + stage + "-" + level + "\nScore : " + num;
+				scorestage.text = "Stage : " + stage + "-" + level + "\nScore : " + total;
 		}
 		else if (Application.systemLanguage.ToString() == "Japanese")
-			scorestage.text = "ステージ : " + (stage + 1) + "-" + level + "\nスコア : " + num;
+			scorestage.text = "ステージ : " + (stage + 1) + "-" + level + "\nスコア : " + total;
 		else
-			scorestage.text = "Stage : " + (stage + 1) + "-" + level + "\nScore : " + num;
+			scorestage.text = "Stage : " + (stage + 1) + "-" + level + "\nScore : " + total;
 		audio.clip = clearClip;
 		audio.Play();
 		doneLabelObj.transform.localPosition = new Vector3(-27.13934f, 105.3813f, 0);
