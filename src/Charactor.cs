@@ -340,19 +340,19 @@ public class Charactor : MonoBehaviour
 				{
 					// FailCount goes 0→2→1→3→2→1…, so showSplash runs on the third failure and
 					// every third one after.
-					int gameCount = PlayerPrefs.GetInt("FailCount");
+					int failCount = PlayerPrefs.GetInt("FailCount");
 					
 					if (PlayerPrefs.GetInt("FailCount") == 0)
 						PlayerPrefs.SetInt("FailCount", 2);
-					else if (gameCount ==1)
+					else if (failCount ==1)
 					{
 						PlayerPrefs.SetInt("FailCount", 3);
 						Binding.showSplash();
 					}
 					else
 					{
-						gameCount -=1;
-						PlayerPrefs.SetInt("FailCount", gameCount) ;
+						failCount -=1;
+						PlayerPrefs.SetInt("FailCount", failCount) ;
 					}
 					
 					scoreLabel.text = "失敗";

@@ -117,11 +117,11 @@ public class MenuController : UnityEngine.MonoBehaviour
 						this.locks[stageIndex].SetActive(false);
 					}
 					this.highscore[stageIndex].SetActive(true);
-					var temp = (UILabel)this.highscore[stageIndex].GetComponent("UILabel");
+					var highscoreLabel = (UILabel)this.highscore[stageIndex].GetComponent("UILabel");
 					if (UnityEngine.Application.systemLanguage.ToString() == "Japanese") {
-						temp.text = "ハイスコア\n\n" + UnityEngine.PlayerPrefs.GetInt("StageHighscore" + stageIndex, 0);
+						highscoreLabel.text = "ハイスコア\n\n" + UnityEngine.PlayerPrefs.GetInt("StageHighscore" + stageIndex, 0);
 					} else {
-						temp.text = "Highscore\n\n" + UnityEngine.PlayerPrefs.GetInt("StageHighscore" + stageIndex, 0);
+						highscoreLabel.text = "Highscore\n\n" + UnityEngine.PlayerPrefs.GetInt("StageHighscore" + stageIndex, 0);
 					}
 				} else {
 					this.highscore[stageIndex].SetActive(false);
