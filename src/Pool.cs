@@ -477,15 +477,15 @@ public class Pool : MonoBehaviour
 		life = PlayerPrefs.GetInt("Life", 0);
 		PlayerPrefs.SetInt("Life", 3);
 		PlayerPrefs.SetInt("StageClear" + stage, 1);
+		// total is the final score, stored as the high score when it beats it, reported and shown on
+		// the stage label. The animated count below only changes score and scoreLabel.
+		int total = score + (life * 50);
 		// The high score is stored with the life bonus already added. For example, a score of 500
 		// with 2 lives left stores 600. The lives are read before Life is reset to 3 for the next
 		// stage.
-		if (score + (life * 50) > PlayerPrefs.GetInt("StageHighscore" + stage, 0))
-			PlayerPrefs.SetInt("StageHighscore" + stage, score + (life * 50));
-		GameCenter.sendScore(stage, score + (life * 50));
-		// total is the final score shown on the stage label. The animated count below only changes
-		// score and scoreLabel.
-		int total = score + (life * 50);
+		if (total > PlayerPrefs.GetInt("StageHighscore" + stage, 0))
+			PlayerPrefs.SetInt("StageHighscore" + stage, total);
+		GameCenter.sendScore(stage, total);
 		bool next = true;
 		// Stage 5 is the last one: it is not advanced, and no next button is offered.
 		if (stage != 5) stage++; else next = false;
